@@ -91,10 +91,11 @@ public class GuiManager : MonoBehaviour {
 
 
 		// Resume must set timeScale back to 1, or the game stays frozen. Resume pressed within the
-		// 2-second delay is overridden when PauseIt runs.
+		// 2-second delay cancels PauseIt.
 		Time.timeScale = 0;
 	}
 	public void Resume(){
+		CancelInvoke ("PauseIt");
 		Time.timeScale = 1;
 		admob.Admob.Instance().removeNativeBanner("pause1");
 		admob.Admob.Instance().removeNativeBanner("pause2");

@@ -14,7 +14,7 @@ namespace UnityEngine {
 		static bool building;
 		static int frame;
 		static double time;
-		class Timer { public int frame; public double due; public Action run; }
+		class Timer { public int frame; public double due; public Action run; public MonoBehaviour owner; public string method; }
 
 		public static void Print (string line) {
 			if (!building) Console.WriteLine (line);
@@ -61,8 +61,11 @@ namespace UnityEngine {
 			b.GetType ().GetMethod (method, flags, null, Type.GetTypeArray (args), null)
 				?.Invoke (b, BindingFlags.DoNotWrapExceptions, null, args, null);
 		}
-		internal static void Schedule (float seconds, Action run) {
-			timers.Add (new Timer { frame = frame, due = time + seconds, run = run });
+		internal static void Schedule (float seconds, Action run, MonoBehaviour owner = null, string method = null) {
+			timers.Add (new Timer { frame = frame, due = time + seconds, run = run, owner = owner, method = method });
+		}
+		internal static void Cancel (MonoBehaviour owner, string method) {
+			timers.RemoveAll (t => t.owner == owner && t.method == method);
 		}
 		// Runs a coroutine to its next yield: WaitForSeconds holds it in scaled time, null a frame.
 		internal static void Step (IEnumerator routine) {
@@ -125,7 +128,8 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Behaviour {
 		internal bool awoken, started;
-		public void Invoke (string methodName, float time) { Engine.Schedule (time, () => Engine.Call (this, methodName)); }
+		public void Invoke (string methodName, float time) { Engine.Schedule (time, () => Engine.Call (this, methodName), this, methodName); }
+		public void CancelInvoke (string methodName) { Engine.Cancel (this, methodName); }
 		public void StartCoroutine (IEnumerator routine) { Engine.Step (routine); }
 	}
 

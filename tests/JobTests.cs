@@ -100,6 +100,12 @@ public class JobTests {
 		Assert.Equal (1, Time.timeScale);
 		Assert.False (Obj ("Pause panel").activeSelf || Obj ("Resume").activeSelf);
 		Assert.True (Banner ("game") && !Banner ("pause2"));
+		// Resume within the 2 s: the freeze does not follow.
+		gui.Pause ();
+		Wait (1);
+		gui.Resume ();
+		Wait (2);
+		Assert.Equal (1, Time.timeScale);
 	}
 
 	[Fact]
