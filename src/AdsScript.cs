@@ -16,7 +16,7 @@ public class AdsScript : MonoBehaviour {
         //Start Unity
         Advertisement.Initialize("YOUR_UNITY_ADS_GAME_ID");
         //Start Heyzap
-        global::Heyzap.HeyzapAds.Start("YOUR_HEYZAP_PUBLISHER_ID",0);
+        global::Heyzap.HeyzapAds.Start("YOUR_HEYZAP_PUBLISHER_ID", global::Heyzap.HeyzapAds.FLAG_NO_OPTIONS);
         // Fetched once at launch so the first Heyzap call has an ad ready.
         global::Heyzap.HZInterstitialAd.Fetch();
         // start StartApp

@@ -54,7 +54,7 @@ namespace UnityEngine.Advertisements {
 
 namespace Heyzap {
 	public static class HeyzapAds {
-		public const int FLAG_NO_OPTIONS = 1;
+		public const int FLAG_NO_OPTIONS = 0;
 		public static void Start (string publisherId, int flags) {}
 	}
 
