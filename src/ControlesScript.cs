@@ -15,8 +15,8 @@ public class ControlesScript : MonoBehaviour {
 	void Awake () {
 		reverseImg.SetActive (false);
 		forwardImg.SetActive (true);
-		accelator.gameObject.SetActive (true);
-		reversepadal.gameObject.SetActive (false);
+		accelator.SetActive (true);
+		reversepadal.SetActive (false);
 	}
 
 	// Use this for initialization

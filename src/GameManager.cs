@@ -229,9 +229,7 @@ public class GameManager : MonoBehaviour {
 					PlayerPrefs.SetInt("lock14",1);
 				}
 				// Each completion adds 100 to the stored score; replaying a level adds it again.
-				int temp = PlayerPrefs.GetInt("score");
-				temp =temp+100;
-				PlayerPrefs.SetInt("score",temp);
+				PlayerPrefs.SetInt("score", PlayerPrefs.GetInt("score") + 100);
 				// Static flag, so it stays true across scene loads until the next GameManager
 				// Start resets it.
 				forRating = true;

@@ -85,7 +85,6 @@ namespace UnityEngine {
 			transform = AddComponent<Transform> ();
 			Engine.objects.Add (this);
 		}
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public void SetActive (bool value) {
 			if (active != value) Engine.Print (name + (value ? " shown" : " hidden"));
